@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Tapepick : MonoBehaviour {
+	
+	/// <summary>
+	/// Removes this pickup when an object tagged "Player" enters.
+	/// </summary>
+	public virtual void  OnTriggerEnter (Collider other){
+		if (((other.gameObject.tag == "Player")))
+		{
+			Destroy(this.gameObject);
+		}
+		
+	}
+}
