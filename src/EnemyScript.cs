@@ -134,7 +134,7 @@ public class EnemyScript : MonoBehaviour
 			// Obstacles closer than colDist steer the heading away by 20 times the hit normal.
 			if (Physics.Raycast (theEnemy.position, theEnemy.forward, out hit, colDist))
 			{
-				if (hit.collider.gameObject.name != "Player" && hit.collider.gameObject.name != "Player")
+				if (hit.collider.gameObject.name != "Player" && hit.collider.gameObject.name != "Terrain")
 					lookAtDirection += (hit.normal * 20.0f);
 			}
 			
