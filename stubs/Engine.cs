@@ -198,7 +198,8 @@ public static class Application {
 	}
 
 	public static AsyncOperation LoadLevelAsync(string name) {
-		LoadLevel(name);
+		loadedLevelName = name;
+		Console.WriteLine("Level loading in the background: " + name);
 		return new AsyncOperation();
 	}
 }
