@@ -36,6 +36,7 @@ public class Component : Object {
 public class MonoBehaviour : Component {
 	internal bool started;
 
+	// Runs the routine to its first yield and keeps it until its wait is over.
 	public void StartCoroutine(IEnumerator routine) {
 		if (routine.MoveNext()) Scene.coroutines.Add((this, routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
 	}
@@ -160,7 +161,7 @@ public static class Scene {
 			foreach (var c in coroutines.ToList()) {
 				if (c.at > Time.time || !c.owner.gameObject.activeInHierarchy) continue;
 				coroutines.Remove(c);
-				if (c.routine.MoveNext()) coroutines.Add((c.owner, c.routine, Time.time + ((c.routine.Current as WaitForSeconds)?.seconds ?? 0)));
+				c.owner.StartCoroutine(c.routine);
 			}
 			foreach (Invoke v in invokes.Where(v => v.at <= Time.time && v.owner.gameObject.activeInHierarchy)) {
 				v.owner.Send(v.method);
