@@ -89,7 +89,10 @@ bgButton.BG = Make("Background", -40, 20);
 Rigidbody box = Make("Box", 0, -28).AddComponent<Rigidbody>();
 box.gameObject.AddComponent<Collider>();
 
-string Rows() { return string.Join(" ", Enumerable.Range(0, 6).Select(r => screen.renderer.material.mainTexture.GetPixels32()[r * 255].a)); }
+string Rows() {
+	Color32[] pixels = screen.renderer.material.mainTexture.GetPixels32();
+	return string.Join(" ", Enumerable.Range(0, 6).Select(r => pixels[r * 255].a));
+}
 void Enemies() {
 	Console.WriteLine($"Enemy at {chaser.transform.position}, health {chaser.health:F1}; Enemy Twin at {twin.transform.position}, health {twin.health:F1}");
 }

@@ -175,8 +175,6 @@ public static class Scene {
 				foreach (Transform child in g.transform) destroyed.Add(child.gameObject);
 				objects.Remove(g);
 			}
-			coroutines.RemoveAll(c => !objects.Contains(c.owner.gameObject));
-			invokes.RemoveAll(v => !objects.Contains(v.owner.gameObject));
 			Time.time += Time.deltaTime;
 		}
 	}

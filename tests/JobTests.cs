@@ -196,15 +196,16 @@ public class JobTests {
 	public void StaticDrawsBrightEveryFifthRowAndRedrawsFiveTimesASecond() {
 		Static screen = Add<Static>("Screen");
 		screen.gameObject.AddComponent<Renderer>();
+		byte[] Alpha() { return screen.renderer.material.mainTexture.GetPixels32().Select(p => p.a).ToArray(); }
 		Scene.Frame();
-		byte[] alpha = screen.renderer.material.mainTexture.GetPixels32().Select(p => p.a).ToArray();
+		byte[] alpha = Alpha();
 		Assert.Equal(255 * 255, alpha.Length);
 		for (int i = 0; i < alpha.Length; i++)
 			Assert.InRange((int)alpha[i], i / 255 % 5 == 0 ? 85 : 0, i / 255 % 5 == 0 ? 100 : 24);
 		Scene.Frame(5);
-		Assert.Equal(alpha, screen.renderer.material.mainTexture.GetPixels32().Select(p => p.a).ToArray());
+		Assert.Equal(alpha, Alpha());
 		Scene.Frame(6);
-		Assert.NotEqual(alpha, screen.renderer.material.mainTexture.GetPixels32().Select(p => p.a).ToArray());
+		Assert.NotEqual(alpha, Alpha());
 	}
 
 	[Fact]
