@@ -184,14 +184,14 @@ public class EnemyChase : MonoBehaviour
 		float dotProduct = Vector3.Dot(lhs, rhs);
 		
 		
-		// isVisible is set true only by a line of sight reaching "Player"; a blocked line leaves
-		// the previous value.
+		// isVisible is set true only by a line of sight reaching "Player"; a blocked line clears it.
 		if (dotProduct > visibleDotRange)
 		{
 			CheckMaxVisibleRange ();
 			if (isInRange == true)
 			{
 				
+				isVisible = false;
 				RaycastHit hit = new RaycastHit();
 				// The line starts 1.75 up and one unit ahead of the enemy's origin, so its own
 				// collider is not hit first.

@@ -163,13 +163,14 @@ public class EnemyScript : MonoBehaviour
 		float dotProduct = Vector3.Dot(lhs, rhs);
 		
 		
-		// A blocked line of sight does not reset isVisible; it keeps its previous value.
+		// A blocked line of sight clears isVisible.
 		if (dotProduct > visibleDotRange)
 		{
 			CheckMaxVisibleRange ();
 			if (isInRange == true)
 			{
 				
+				isVisible = false;
 				RaycastHit hit = new RaycastHit();
 				// The start point is raised 1.75 and pushed one unit forward so the line clears
 				// the enemy's own collider.

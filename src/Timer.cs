@@ -14,8 +14,6 @@ public class Timer : MonoBehaviour {
 	   		int mi = System.DateTime.Now.Minute;
 			int s = System.DateTime.Now.Second;
 		
-		  // The literal digits are concatenated between the date and time fields, not used as
-		  // separators.
-		  ClockText.text = d + "7 " +m+ " 8" +y+ " 2014" + h + " " + mi + " "+s;
+		  ClockText.text = d + "/" +m+ "/" +y+ " " + h + ":" + mi + ":"+s;
 	}
  }

@@ -104,6 +104,12 @@ public class JobTests {
 		Assert.Equal(100f, (float)enemy.health);
 		Assert.Equal(0, Printed("Clip played"));
 		Object.Destroy(GameObject.Find("Wall"));
+		Scene.Frame(50);
+		float seen = enemy.health;
+		Add<Collider>("Wall", 5).radius = 2;
+		Scene.Frame(50);
+		Assert.Equal(seen, (float)enemy.health);
+		Object.Destroy(GameObject.Find("Wall"));
 		Scene.Frame(300);
 		Assert.Equal(0f, (float)enemy.health);
 		Assert.True(Printed("Log: YOU ARE OUT OF HEALTH !") > 0);
@@ -246,7 +252,7 @@ public class JobTests {
 		Timer clock = Add<Timer>("Clock");
 		clock.ClockText = clock.gameObject.AddComponent<GUIText>();
 		Scene.Frame();
-		Assert.StartsWith(DateTime.Now.Day + "7 " + DateTime.Now.Month + " 8" + DateTime.Now.Year, clock.ClockText.text);
+		Assert.StartsWith(DateTime.Now.Day + "/" + DateTime.Now.Month + "/" + DateTime.Now.Year + " ", clock.ClockText.text);
 	}
 
 	[Theory]
