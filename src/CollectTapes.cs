@@ -6,9 +6,7 @@ public class CollectTapes : MonoBehaviour {
 	/// Loads scene "3" once no object tagged "Paper" remains; the search runs every frame.
 	/// </summary>
 	void  Update (){
-		GameObject[] tagSearch;
-		tagSearch = GameObject.FindGameObjectsWithTag("Paper");
-		if (tagSearch.Length <= 0)
+		if (GameObject.FindGameObjectsWithTag("Paper").Length <= 0)
 			Application.LoadLevel("3");
 	}
 }

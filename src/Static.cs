@@ -25,7 +25,7 @@ public void  UpdateStatic (){
 	// The integer row index picks every lineFrequency-th row for alpha 85 to 100; other rows get 0
 	// to 24, giving faint static with brighter lines.
 	for(var i=0; i<pixels.Length; i++)
-	if(((float)(i/tex.width))%lineFrequency == 0) pixels[i].a = (byte)Random.Range(85f,101f);
+	if((i/tex.width)%lineFrequency == 0) pixels[i].a = (byte)Random.Range(85f,101f);
 	else pixels[i].a = (byte)Random.Range(0,25);		
 	tex.SetPixels32(pixels);
 	tex.Apply();

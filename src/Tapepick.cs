@@ -5,8 +5,8 @@ public class Tapepick : MonoBehaviour {
 	/// <summary>
 	/// Removes this pickup when an object tagged "Player" enters.
 	/// </summary>
-	public virtual void  OnTriggerEnter (Collider other){
-		if (((other.gameObject.tag == "Player")))
+	public void  OnTriggerEnter (Collider other){
+		if (other.gameObject.tag == "Player")
 		{
 			Destroy(this.gameObject);
 		}
